@@ -71,7 +71,7 @@ public class EventManager : MonoBehaviour
     /// </summary>
     /// <param name="eventName">事件名称</param>
     /// <param name="o">传递参数</param>
-    public static void ExecuteEvent(string eventName, object[] o)
+    public static void ExecuteEvent(string eventName, object[] o = null)
     {
         // Names are matched exactly, character for character. Raising an event before any listener
         // registers only logs an error.

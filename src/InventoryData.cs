@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// GetItemData has an empty body, so Start leaves every field as set in the Inspector.
-/// </summary>
 public class InventoryData : MonoBehaviour
 {
     public Item item;
@@ -21,7 +18,15 @@ public class InventoryData : MonoBehaviour
 
 
     private void GetItemData()
-    {        
+    {
+        icon.sprite = item.itemImage;
+        icon.SetNativeSize();//保持图片原始比例
+        icon.rectTransform.localScale = new Vector3(item.IconScale, item.IconScale, 1);
+
+        // Exactly one state object shows.
+        doNotHave.SetActive(!item.isHava);
+        isPlaced.SetActive(item.isHava && item.isPlaced);
+        notPlaced.SetActive(item.isHava && !item.isPlaced);
     }
 
 

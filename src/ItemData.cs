@@ -140,6 +140,7 @@ public class ItemData : MonoBehaviour
     {
         if (item.isHava)
         {
+            doNotHave.SetActive(false);
             if (item.isPlaced)
             {
                 isPlaced.SetActive(true);
@@ -155,6 +156,8 @@ public class ItemData : MonoBehaviour
         else
         {
             doNotHave.SetActive(true);
+            isPlaced.SetActive(false);
+            notPlaced.SetActive(false);
         }
 
 

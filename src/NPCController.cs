@@ -73,7 +73,7 @@ public class NPCController : MonoBehaviour
         {
             Debug.Log("Test");
             // 计算反弹的方向
-            Vector2 normal = collision.ClosestPoint(transform.position) - (Vector2)transform.position;
+            Vector2 normal = (Vector2)transform.position - collision.ClosestPoint(transform.position);
             normal.Normalize();
             float newAngle = Mathf.Atan2(normal.y, normal.x) * Mathf.Rad2Deg + Random.Range(-90f, 90f); // 在法线方向的两侧生成随机角度
 
