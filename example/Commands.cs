@@ -103,7 +103,7 @@ public static class Commands
             if (obj.GetComponent<InputField>() is InputField field)
                 screen.Append(" [").Append(field.text).Append(']');
             if (obj.GetComponent<Image>() is Image image && image.enabled)
-                screen.Append(" image ").Append(image.sprite?.name).Append(string.Format(CultureInfo.InvariantCulture, " x{0:0.##}", image.rectTransform.localScale.x));
+                screen.Append(" image").Append(image.sprite == null ? "" : " " + image.sprite.name).Append(string.Format(CultureInfo.InvariantCulture, " x{0:0.##}", image.rectTransform.localScale.x));
             if (obj.GetComponent<SpriteRenderer>() is SpriteRenderer sprite && sprite.enabled && sprite.sprite != null)
                 screen.Append(" sprite ").Append(sprite.sprite.name);
             if (obj.GetComponent<Camera>() is Camera camera)
