@@ -27,8 +27,9 @@ public class AstarPath : MonoBehaviour
     public void Scan()
     {
         walkable = new bool[width * depth];
+        List<Collider2D> colliders = Physics2D.Colliders();
         for (int i = 0; i < walkable.Length; i++)
-            walkable[i] = Physics2D.OverlapPoint(Node(i), obstacleLayers) == null;
+            walkable[i] = Physics2D.OverlapPoint(Node(i), obstacleLayers, colliders) == null;
     }
 
     private Vector3 Node(int i)

@@ -69,7 +69,15 @@ namespace UnityEngine
         /// </summary>
         public static Collider2D OverlapPoint(Vector2 point, int layerMask)
         {
-            foreach (Collider2D collider in Colliders())
+            return OverlapPoint(point, layerMask, Colliders());
+        }
+
+        /// <summary>
+        /// The same query over colliders gathered once, for many points in one frame.
+        /// </summary>
+        internal static Collider2D OverlapPoint(Vector2 point, int layerMask, List<Collider2D> colliders)
+        {
+            foreach (Collider2D collider in colliders)
             {
                 if ((layerMask & (1 << collider.gameObject.layer)) != 0 && collider.Contains(point))
                     return collider;
