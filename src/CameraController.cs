@@ -56,11 +56,11 @@ public class CameraController : MonoBehaviour
             // 限制缩放范围
             newSize = Mathf.Clamp(newSize, minSize, maxSize);
 
-            // A clamped size is not applied, so the zoom stays at the last value inside the range
-            // and never lands exactly on minSize or maxSize.
+            // A clamped size is applied once, so the zoom lands exactly on minSize or maxSize.
             if(newSize == minSize ||newSize == maxSize)
             {
                 canZoom = false;
+                virtualCamera.m_Lens.OrthographicSize = newSize;
             }
             else
             {

@@ -78,7 +78,7 @@ public class EventManager : MonoBehaviour
         if (events.ContainsKey(eventName))
         {
             // If one handler throws, the handlers after it in the chain do not run.
-            events[eventName].Invoke(o);//使用该Key拼接的方法
+            events[eventName]?.Invoke(o);//使用该Key拼接的方法
         }
         else
         {

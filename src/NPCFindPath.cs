@@ -154,7 +154,7 @@ public class NPCFindPath : MonoBehaviour
     private void CreatePath(Vector3 Target)
     {
         // The index resets now, but the list is replaced only when the Seeker calls back, so until
-        // then the old list is followed from its start.
+        // then the old list is followed from its start; the new list starts again at 0.
         myCurrentIndex = 0;
 
         //调用Seeker组件中的 StartPath 传入起点 终点 传入回调(委托回调实现)
@@ -162,6 +162,7 @@ public class NPCFindPath : MonoBehaviour
         {
             //寻路完毕调用（无论成功还是失败）拿到结果集
             myPathPointList = path.vectorPath;
+            myCurrentIndex = 0;
         });
     }
 }

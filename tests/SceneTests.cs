@@ -137,10 +137,10 @@ public class SceneTests : GameTest
         Run("pinch 440 960 -50 0 640 960 50 0");
         Assert.Equal(2.5f, lens.m_Lens.OrthographicSize, 3);
         Run("pinch 440 960 -50 0 640 960 50 0");
-        Assert.Equal(2.5f, lens.m_Lens.OrthographicSize, 3);
+        Assert.Equal(2, lens.m_Lens.OrthographicSize, 3);
         Run("pinch 390 960 50 0 690 960 -50 0");
-        Assert.Equal(10 / 3f, lens.m_Lens.OrthographicSize, 3);
+        Assert.Equal(8 / 3f, lens.m_Lens.OrthographicSize, 3);
         Run("pinch 500 960 200 0 580 960 -200 0");
-        Assert.Equal(10 / 3f, lens.m_Lens.OrthographicSize, 3);
+        Assert.Equal(5, lens.m_Lens.OrthographicSize, 3);
     }
 }
